@@ -53,6 +53,9 @@ namespace Tests
         {
             Assert.Equal("", Run("Cat", "", "a.txt", "bb.txt", "-o", "both.txt"));
             Assert.Equal("alpha\nbeta\n\ngamma", File.ReadAllText(Path.Combine(dir, "both.txt")));
+            string absolute = Path.Combine(dir, "abs.txt");
+            Assert.Equal("", Run("Cat", "", "bb.txt", "-o", absolute));
+            Assert.Equal("gamma", File.ReadAllText(absolute));
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace Cat
                 // Output goes to a file only when "-o" was followed by a name; a trailing "-o"
                 // leaves index equal to args.Length, so the text is printed instead.
                 if (index > 0 && index < args.Length && args[index -1] == "-o") {
-                    StreamWriter sw = new StreamWriter(Directory.GetCurrentDirectory() + "\\" + args[index].Replace("/", "\\"));
+                    StreamWriter sw = new StreamWriter(Path.Combine(Directory.GetCurrentDirectory(), args[index].Replace("/", "\\")));
                     // Only file output drops the final "\n" added after the last file; console
                     // output keeps it.
                     sw.Write(full.Length > 0 ? full.Remove(full.Length - 1) : full);
