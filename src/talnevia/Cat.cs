@@ -50,13 +50,13 @@ namespace talnevia {
             }
             List<string> fmt = new List<string>();
             if (switches.Contains("-f")) {
-                // Aligning the column with "{2,m}" pads every path to the longest one; Max throws
-                // when no files were given.
-                int m = files.Max(f => f.FullPath.Length);
+                // Aligning the column with "{2,m}" pads every path to the longest one; with no
+                // files there is nothing to print, so the width falls back to 0.
+                int m = files.Max(f => (int?)f.FullPath.Length) ?? 0;
                 fmt.Add("{2," + m + "}");
             }
             if (switches.Contains("-n")) {
-                int m = files.Max(f => f.Name.Length);
+                int m = files.Max(f => (int?)f.Name.Length) ?? 0;
                 fmt.Add("{1," + m + "}");
             }
             if (switches.Contains("-l")) {
