@@ -21,7 +21,7 @@ namespace talnevia {
             }
         }
 
-        private class F {
+        private class InputFile {
             public string Name { get; set; }
             public string FullPath { get; set; }
         }
@@ -41,9 +41,9 @@ namespace talnevia {
                     arguments.Add(line);
                 }
             }
-            var files = new List<F>();
+            var files = new List<InputFile>();
             foreach (var arg in arguments) {
-                files.Add(new F() {
+                files.Add(new InputFile() {
                     Name = Path.GetFileName(arg).Trim(),
                     FullPath = Path.GetFullPath(arg).Trim(),
                 });
