@@ -62,13 +62,13 @@ namespace talnevia {
             if (switches.Contains("-l")) {
                 fmt.Add("({3})");
             }
-            string f1 = string.Join(" ", fmt);
+            string prefix = string.Join(" ", fmt);
             if (fmt.Any()) {
                 // The colon separator is added only when at least one prefix column exists, so
                 // plain output stays unchanged.
-                f1 = f1 + ": ";
+                prefix = prefix + ": ";
             }
-            string f2 = f1 + "{0}";
+            string format = prefix + "{0}";
 
             foreach (var file in files) {
                 CountingReader cr = new CountingReader(new FileStream(file.FullPath, FileMode.Open, FileAccess.Read));
@@ -77,7 +77,7 @@ namespace talnevia {
                     while ((line = cr.ReadLine()) != null) {
                         // Argument 0 is the line text, 1 the file name, 2 the full path and 3 the
                         // line number, matching the placeholders built into the format.
-                        Console.WriteLine(f2, line, file.Name, file.FullPath, cr.LineNumber);
+                        Console.WriteLine(format, line, file.Name, file.FullPath, cr.LineNumber);
                     }
                 }
             }
